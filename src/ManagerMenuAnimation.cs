@@ -30,6 +30,14 @@ public class ManagerMenuAnimation : MonoBehaviour
 		this.OpenCloseSelectCar(true);
 	}
 
+	/// <summary>
+	/// Asks CreditManager to open the credits popup.
+	/// </summary>
+	public void OnClickCredit()
+	{
+		GameManager.instance.publish(new OpenCreditPopupMsg());
+	}
+
 	public void OnClickHome()
 	{
 		this.OpenCloseMenu(true);

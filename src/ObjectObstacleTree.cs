@@ -1,6 +1,5 @@
 using UnityEngine;
 using DarkTonic.MasterAudio;
-using com.talrotro.outerspace.runner.endless;
 
 public class ObjectObstacleTree : MonoBehaviour, IObstacle {
 	private VehicleController scriptVehicleControl;

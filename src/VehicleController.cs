@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using DarkTonic.MasterAudio;
 using UnityEngine.SceneManagement;
-using com.talrotro.outerspace.runner.endless;
 using UnityEngine.UI;
 using UnityStandardAssets.CrossPlatformInput;
 using DG.Tweening;

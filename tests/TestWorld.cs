@@ -1,0 +1,66 @@
+using System;
+using System.Reflection;
+using DarkTonic.MasterAudio;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts the game as the start does, on a fresh install: a new world, the game's static
+/// singletons cleared as a new process would have them, no saved progress.
+/// </summary>
+public static class TestWorld
+{
+    public static void Launch(bool freshInstall = true)
+    {
+        Engine.Reset();
+        foreach (Type type in typeof(GameData).Assembly.GetTypes())
+        {
+            foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                if (!field.IsLiteral && !field.IsInitOnly && !type.IsGenericTypeDefinition)
+                {
+                    field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+                }
+            }
+        }
+        PlayerPrefs.Reload();
+        if (freshInstall)
+        {
+            PlayerPrefs.DeleteAll();
+        }
+        UnityEngine.Random.InitState(7);
+        Example.Scene.Build();
+        Engine.Run(0.1f);
+    }
+
+    /// <summary>Runs a start command; fails on an error.</summary>
+    public static void Do(string command)
+    {
+        Assert.Null(Example.Program.Execute(command));
+    }
+
+    public static T Find<T>() where T : Component
+    {
+        foreach (GameObject go in Example.Scene.All())
+        {
+            T found = go.GetComponent<T>();
+            if (found != null)
+            {
+                return found;
+            }
+        }
+        return null;
+    }
+
+    public static object Field(object target, string name)
+    {
+        return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
+    }
+
+    public static void NoErrors()
+    {
+        Assert.Empty(Engine.Exceptions);
+    }
+}
