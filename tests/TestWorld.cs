@@ -41,6 +41,20 @@ public static class TestWorld
         Assert.Null(Example.Program.Execute(command));
     }
 
+    /// <summary>A scene object by its path under the scene root, e.g. "MenuCanvas/Header".</summary>
+    public static GameObject Object(string path)
+    {
+        return Example.Scene.Root.transform.FindChild(path).gameObject;
+    }
+
+    /// <summary>Starts a run from the menu, as the Play button does, and lets the vehicle land.</summary>
+    public static VehicleController Play(float seconds = 2f)
+    {
+        Do("click PopupGameOverManager.OnClickPlay");
+        Engine.Run(seconds);
+        return BlocksManager._Instance.Target.transform.parent.GetComponent<VehicleController>();
+    }
+
     public static T Find<T>() where T : Component
     {
         foreach (GameObject go in Example.Scene.All())
