@@ -10,6 +10,11 @@ public class VmaxManager
     /// <summary>Interstitials shown since the start.</summary>
     public int InterstitialsShown;
 
+    private VmaxManager()
+    {
+        Engine.Resetting += () => InterstitialsShown = 0;
+    }
+
     public bool IsLoadedVideo()
     {
         return true;

@@ -1,7 +1,7 @@
 // Stand-in for the object pool the game's scripts call as extension methods (Spawn, Recycle),
 // written for this project. Spawn reuses a recycled copy of the prefab, or instantiates one,
-// places and activates it; Recycle deactivates a spawned copy and keeps it for reuse, and
-// destroys an object that was not spawned.
+// places and activates it; Recycle deactivates a spawned copy and keeps it for reuse under the
+// pool's own object, and destroys an object that was not spawned.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -9,6 +9,7 @@ public static class ObjectPool
 {
     private static readonly Dictionary<GameObject, List<GameObject>> free = new Dictionary<GameObject, List<GameObject>>();
     private static readonly Dictionary<GameObject, GameObject> prefabOf = new Dictionary<GameObject, GameObject>();
+    private static GameObject holder;
 
     static ObjectPool()
     {
@@ -80,5 +81,10 @@ public static class ObjectPool
             list.Add(go);
         }
         go.SetActive(false);
+        if (holder == null)
+        {
+            holder = new GameObject("ObjectPool");
+        }
+        go.transform.SetParent(holder.transform, false);
     }
 }

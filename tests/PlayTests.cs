@@ -10,16 +10,17 @@ public class PlayTests
     public void PlayLaysTheTrackAndCountsTheScore()
     {
         TestWorld.Launch();
-        VehicleController car = TestWorld.Play(3f);
+        VehicleController car = TestWorld.Play(0.1f, false);
         BlocksManager blocks = BlocksManager._Instance;
         Assert.Equal(ManagerStateGame.Instance.PlayScreen.transform, car.transform.parent);
         Assert.NotNull(car.transform.FindChild("Main Camera").GetComponent<Skybox>());
+        Assert.Equal(new[] { "StartBlock(Clone)", "StartBlock(Clone)" }, blocks.Container.transform.Cast<Transform>().Take(2).Select(b => b.name));
+        Engine.Run(3f);
         Transform[] placed = blocks.Container.transform.Cast<Transform>().ToArray();
-        Assert.Equal(new[] { "StartBlock(Clone)", "StartBlock(Clone)" }, placed.Take(2).Select(b => b.name));
-        Assert.False(placed[0].gameObject.activeSelf);
+        Assert.DoesNotContain(placed, b => b.name == "StartBlock(Clone)");
         float z = blocks.Target.transform.position.z;
         Assert.True(z > 60);
-        Assert.True(placed.Where(b => b.gameObject.activeSelf).Max(b => b.position.z + 10) - z > blocks.FrontDistanceLimit);
+        Assert.True(placed.Max(b => b.position.z + 10) - z > blocks.FrontDistanceLimit);
         Assert.Equal((int)(z / 2), GameData.Instance.Score);
         Assert.Equal(GameData.Instance.Score + " m", TestWorld.Object("PlayCanvas/Header/Score").GetComponent<UnityEngine.UI.Text>().text);
         Assert.Equal("0", TestWorld.Object("PlayCanvas/Header/Coin").GetComponent<UnityEngine.UI.Text>().text);
@@ -59,7 +60,7 @@ public class PlayTests
     public void BlockTiersFollowTheCountAndTheThreeSlotPattern()
     {
         TestWorld.Launch();
-        TestWorld.Play(0.1f);
+        TestWorld.Play(0.1f, false);
         BlocksManager blocks = BlocksManager._Instance;
         World world = blocks.Worlds[0];
         MethodInfo pick = typeof(BlocksManager).GetMethod("blockSpawner", BindingFlags.Instance | BindingFlags.NonPublic);

@@ -48,8 +48,21 @@ public static class TestWorld
     }
 
     /// <summary>Starts a run from the menu, as the Play button does, and lets the vehicle land.</summary>
-    public static VehicleController Play(float seconds = 2f)
+    /// <param name="clearRoad">Only empty blocks, so nothing random meets the vehicle.</param>
+    public static VehicleController Play(float seconds = 2f, bool clearRoad = true)
     {
+        if (clearRoad)
+        {
+            BlocksManager blocks = Find<BlocksManager>();
+            World world = blocks.Worlds[0];
+            foreach (BlockSpawner[] tier in new[] { world.Spawners, world.SpawnersLevel2, world.SpawnersLevel3, world.SpawnersLevel4 })
+            {
+                for (int i = 0; i < tier.Length; i++)
+                {
+                    tier[i] = new BlockSpawner { BlockPrefab = blocks.StartBlock };
+                }
+            }
+        }
         Do("click PopupGameOverManager.OnClickPlay");
         Engine.Run(seconds);
         return BlocksManager._Instance.Target.transform.parent.GetComponent<VehicleController>();

@@ -255,9 +255,7 @@ namespace UnityEngine
             }
             foreach (Transform child in go.transform.children.ToArray())
             {
-                // Going down, every child is walked: one set inactive by a handler above still
-                // gets its OnDisable.
-                if ((child.gameObject.activeSelf || !active) && !child.destroyed)
+                if (child.gameObject.activeSelf && !child.destroyed)
                 {
                     ActivationChanged(child.gameObject, active);
                 }

@@ -162,9 +162,11 @@ namespace UnityEngine
             }
             bool was = activeInHierarchy;
             active = value;
-            if (was != activeInHierarchy)
+            // Going inactive always reaches the behaviours: one set inactive by the OnDisable of a
+            // parent that is itself going inactive still gets its own OnDisable.
+            if (!value || !was && activeInHierarchy)
             {
-                Engine.ActivationChanged(this, !was);
+                Engine.ActivationChanged(this, value);
             }
         }
 
