@@ -103,7 +103,6 @@ namespace UnityEngine
         public CollisionDetectionMode collisionDetectionMode;
         public Vector3 velocity;
         internal Vector3 force;
-        internal Vector3? moveTo;
 
         public void AddForce(Vector3 f)
         {
@@ -131,7 +130,7 @@ namespace UnityEngine
 
         public void MovePosition(Vector3 position)
         {
-            moveTo = position;
+            transform.position = position;
         }
     }
 
@@ -293,11 +292,6 @@ namespace UnityEngine
         private static void Move(Rigidbody body, float dt, List<Collider> colliders, List<Collider> ground)
         {
             Transform t = body.transform;
-            if (body.moveTo.HasValue)
-            {
-                t.position = body.moveTo.Value;
-                body.moveTo = null;
-            }
             if (body.isKinematic)
             {
                 body.force = Vector3.zero;
