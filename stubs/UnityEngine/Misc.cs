@@ -27,8 +27,7 @@ namespace UnityEngine
     {
         OSXEditor,
         WindowsEditor,
-        Android,
-        LinuxPlayer
+        Android
     }
 
     public static class Application
@@ -40,7 +39,6 @@ namespace UnityEngine
     public static class Screen
     {
         public static int width = 1080;
-        public static int height = 1920;
     }
 
     /// <summary>Ints and strings kept in PlayerPrefs.txt in the working folder, so they outlast a run.</summary>
@@ -143,22 +141,15 @@ namespace UnityEngine
     public enum KeyCode
     {
         None,
-        Space,
-        Return,
-        Escape,
         UpArrow,
         DownArrow,
-        RightArrow,
-        LeftArrow,
-        Mouse0,
-        Mouse1
+        Mouse0
     }
 
     /// <summary>Device input as the host holds it: axes, keys and buttons, and the pointer.</summary>
     public static class Input
     {
         private static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
-        private static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
         private static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
         private static readonly HashSet<KeyCode> up = new HashSet<KeyCode>();
         private static readonly HashSet<string> buttonsDown = new HashSet<string>();
@@ -168,11 +159,6 @@ namespace UnityEngine
         {
             float value;
             return axes.TryGetValue(axisName, out value) ? value : 0f;
-        }
-
-        public static bool GetKey(KeyCode key)
-        {
-            return held.Contains(key);
         }
 
         public static bool GetKeyDown(KeyCode key)
@@ -197,13 +183,11 @@ namespace UnityEngine
 
         public static void PressKey(KeyCode key)
         {
-            held.Add(key);
             down.Add(key);
         }
 
         public static void ReleaseKey(KeyCode key)
         {
-            held.Remove(key);
             up.Add(key);
         }
 
@@ -222,7 +206,6 @@ namespace UnityEngine
         internal static void Reset()
         {
             axes.Clear();
-            held.Clear();
             EndFrame();
             mousePosition = Vector3.zero;
         }

@@ -86,13 +86,6 @@ namespace UnityEngine
         }
     }
 
-    public enum ForceMode
-    {
-        Force,
-        Impulse,
-        VelocityChange
-    }
-
     public class Rigidbody : Component
     {
         public float mass = 1f;

@@ -49,12 +49,6 @@ namespace UnityEngine
             set { localRot = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
         }
 
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
-        }
-
         public Vector3 lossyScale
         {
             get { return parentTransform == null ? localScl : Vector3.Scale(parentTransform.lossyScale, localScl); }
@@ -63,16 +57,6 @@ namespace UnityEngine
         public Vector3 up
         {
             get { return rotation * Vector3.up; }
-        }
-
-        public Vector3 forward
-        {
-            get { return rotation * Vector3.forward; }
-        }
-
-        public Vector3 right
-        {
-            get { return rotation * Vector3.right; }
         }
 
         public Transform parent
@@ -84,11 +68,6 @@ namespace UnityEngine
         public int childCount
         {
             get { return children.Count; }
-        }
-
-        public Transform root
-        {
-            get { return parentTransform == null ? this : parentTransform.root; }
         }
 
         public void SetParent(Transform newParent)
@@ -169,11 +148,6 @@ namespace UnityEngine
                 current = next;
             }
             return current;
-        }
-
-        public Transform Find(string path)
-        {
-            return FindChild(path);
         }
 
         public Transform GetChild(int index)
