@@ -3,6 +3,10 @@ using Xunit;
 
 public class EventBusTests
 {
+    public class LateGameOverMsg : GameOverMsg
+    {
+    }
+
     public class Listener
     {
         public readonly List<object> Got = new List<object>();
@@ -23,6 +27,7 @@ public class EventBusTests
         GameManager.instance.register(listener);
         GameManager.instance.publish(new GameOverMsg());
         GameManager.instance.publish(new HitDamagedMsg());
+        GameManager.instance.publish(new LateGameOverMsg());
         Assert.Single(listener.Got);
         GameManager.instance.unregister(listener);
         GameManager.instance.publish(new GameOverMsg());
