@@ -140,18 +140,6 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Delivers a message such as OnTriggerEnter to the object's enabled behaviours.</summary>
-        internal static void SendMessage(GameObject go, string message, object argument)
-        {
-            foreach (Component c in go.components.ToArray())
-            {
-                if (c is MonoBehaviour mb && mb.onEnabled && !mb.destroyed)
-                {
-                    Call(mb, message, argument);
-                }
-            }
-        }
-
         internal static MethodInfo FindMethod(Type type, string name)
         {
             string key = type.FullName + "." + name;

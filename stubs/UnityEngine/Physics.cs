@@ -220,27 +220,32 @@ namespace UnityEngine
         internal static void Step(float dt)
         {
             List<Collider> colliders = ActiveColliders();
-            List<Collider> ground = colliders.FindAll(c => !c.isTrigger && c.attachedRigidbody == null);
+            Dictionary<Collider, Rigidbody> bodyOf = new Dictionary<Collider, Rigidbody>();
+            foreach (Collider c in colliders)
+            {
+                bodyOf[c] = c.attachedRigidbody;
+            }
+            List<Collider> ground = colliders.FindAll(c => !c.isTrigger && bodyOf[c] == null);
             foreach (GameObject go in Engine.objects.ToArray())
             {
                 Rigidbody body = go.activeInHierarchy ? go.GetComponent<Rigidbody>() : null;
                 if (body != null)
                 {
-                    Move(body, dt, colliders, ground);
+                    Move(body, dt, colliders.FindAll(c => !c.isTrigger && bodyOf[c] == body), ground);
                 }
             }
             HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
             List<(Collider, Collider)> entered = new List<(Collider, Collider)>();
             foreach (Collider a in colliders)
             {
-                Rigidbody bodyA = a.attachedRigidbody;
+                Rigidbody bodyA = bodyOf[a];
                 if (bodyA == null)
                 {
                     continue;
                 }
                 foreach (Collider b in colliders)
                 {
-                    Rigidbody bodyB = b.attachedRigidbody;
+                    Rigidbody bodyB = bodyOf[b];
                     if (a == b || !(a.isTrigger || b.isTrigger) || bodyA == bodyB || (bodyB != null && b.GetHashCode() < a.GetHashCode())
                         || ignoredLayers.Contains(a.gameObject.layer * 32 + b.gameObject.layer) || !Overlap(a, b))
                     {
@@ -282,7 +287,7 @@ namespace UnityEngine
             }
         }
 
-        private static void Move(Rigidbody body, float dt, List<Collider> colliders, List<Collider> ground)
+        private static void Move(Rigidbody body, float dt, List<Collider> own, List<Collider> ground)
         {
             Transform t = body.transform;
             if (body.isKinematic)
@@ -298,12 +303,9 @@ namespace UnityEngine
             body.force = Vector3.zero;
             body.velocity *= Mathf.Clamp01(1f - body.drag * dt);
             List<(Collider, float)> bottoms = new List<(Collider, float)>();
-            foreach (Collider c in colliders)
+            foreach (Collider c in own)
             {
-                if (!c.isTrigger && c.attachedRigidbody == body)
-                {
-                    bottoms.Add((c, c.WorldBounds().min.y));
-                }
+                bottoms.Add((c, c.WorldBounds().min.y));
             }
             t.position += body.velocity * dt;
             float lift = 0;
