@@ -13,7 +13,7 @@ public class ExtraTests
         TestWorld.Launch();
         TestWorld.Play(0.1f);
         Vector3 at = BlocksManager._Instance.Target.transform.position + new Vector3(0, 0, 300);
-        GameObject highway = Example.Scene.Prefabs.transform.FindChild("Highway1").gameObject.Spawn(at);
+        GameObject highway = TestWorld.Prefab("Highway1").Spawn(at);
         Transform left = highway.transform.FindChild("SlotLeft").GetChild(0);
         Transform right = highway.transform.FindChild("SlotRight").GetChild(0);
         Quaternion spin = left.FindChild("Wheel").localRotation;
@@ -23,7 +23,7 @@ public class ExtraTests
         Assert.NotEqual(spin, left.FindChild("Wheel").localRotation);
         Engine.Run(0.5f);
         Assert.InRange(left.position.x, -18f, -14f);
-        Example.Scene.Prefabs.transform.FindChild("Stone").gameObject.Spawn(right.position + new Vector3(-4, 0, 0));
+        TestWorld.Prefab("Stone").Spawn(right.position + new Vector3(-4, 0, 0));
         Engine.Run(0.5f);
         float stopped = right.position.x;
         Engine.Run(0.5f);

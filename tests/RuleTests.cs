@@ -6,12 +6,6 @@ using Xunit;
 /// <summary>The rules the run rests on: damage, shields, the save-me and game-over popups, ads.</summary>
 public class RuleTests
 {
-    private static GameObject Ahead(string prefab)
-    {
-        Vector3 target = BlocksManager._Instance.Target.transform.position;
-        return Example.Scene.Prefabs.transform.FindChild(prefab).gameObject.Spawn(new Vector3(target.x, 0, target.z + 8));
-    }
-
     private static string Text(string path)
     {
         return TestWorld.Object("PlayCanvas/GameOverPopup/" + path).GetComponent<Text>().text;
@@ -23,20 +17,20 @@ public class RuleTests
         TestWorld.Launch();
         VehicleController car = TestWorld.Play();
         car.isShield = true;
-        Ahead("Coin");
+        TestWorld.Ahead("Coin");
         Engine.Run(0.2f);
-        GameObject cube = Object.Instantiate(Example.Scene.Prefabs.transform.FindChild("Cubes/Cube").gameObject);
+        GameObject cube = Object.Instantiate(TestWorld.Prefab("Cubes/Cube"));
         cube.transform.position = BlocksManager._Instance.Target.transform.position + new Vector3(0, 0.5f, 8);
         Engine.Run(0.2f);
-        Ahead("Tree");
+        TestWorld.Ahead("Tree");
         Engine.Run(0.2f);
         Assert.True(car.isShield && car.active);
 
         car.isShield = false;
-        Ahead("Grass");
+        TestWorld.Ahead("Grass");
         Engine.Run(0.2f);
         Assert.True(car.active);
-        Ahead("Tree");
+        TestWorld.Ahead("Tree");
         Engine.Run(0.2f);
         Assert.False(car.active);
 

@@ -7,18 +7,6 @@ using Xunit;
 /// <summary>Pick-ups, obstacles, the crash, save-me, game over, pause and credits.</summary>
 public class RunTests
 {
-    /// <summary>Puts a pooled copy of one of BlocksManager's prefabs on the road just ahead of the vehicle.</summary>
-    private static GameObject Ahead(GameObject prefab, float distance = 8f)
-    {
-        Vector3 target = BlocksManager._Instance.Target.transform.position;
-        return prefab.Spawn(new Vector3(target.x, 0, target.z + distance));
-    }
-
-    private static GameObject Prefab(string name)
-    {
-        return Example.Scene.Prefabs.transform.FindChild(name).gameObject;
-    }
-
     private static Text Text(string path)
     {
         return TestWorld.Object(path).GetComponent<Text>();
@@ -29,7 +17,7 @@ public class RunTests
     {
         TestWorld.Launch();
         VehicleController car = TestWorld.Play();
-        GameObject coin = Ahead(Prefab("Coin"));
+        GameObject coin = TestWorld.Ahead("Coin");
         Engine.Run(0.4f);
         Assert.False(coin.activeSelf);
         Assert.Equal(1, GameData.Instance.Coin);
@@ -40,7 +28,7 @@ public class RunTests
         Engine.Run(3f);
         Assert.False(coinEffect.gameObject.activeSelf);
 
-        Ahead(Prefab("Shield"));
+        TestWorld.Ahead("Shield");
         Engine.Run(0.4f);
         Assert.True(car.isShield);
         EffectShield shieldEffect = Object.FindObjectOfType<EffectShield>();
@@ -51,7 +39,7 @@ public class RunTests
         Assert.False(car.isShield);
         Assert.False(shieldEffect.gameObject.activeSelf);
 
-        Ahead(Prefab("Speed"));
+        TestWorld.Ahead("Speed");
         Engine.Run(0.4f);
         Assert.True(car.velocityVer.z > 65);
         Assert.Equal("body", Object.FindObjectOfType<EffecSpeed>().transform.parent.name);
@@ -65,7 +53,7 @@ public class RunTests
     {
         TestWorld.Launch();
         VehicleController car = TestWorld.Play();
-        GameObject grass = Ahead(Prefab("Grass"));
+        GameObject grass = TestWorld.Ahead("Grass");
         Engine.Run(0.4f);
         Assert.False(grass.activeSelf);
         Assert.True(car.active);
@@ -75,16 +63,16 @@ public class RunTests
         Assert.Null(Object.FindObjectOfType<ExplorerCube>());
 
         car.isShield = true;
-        GameObject stone = Ahead(Prefab("Stone"));
+        GameObject stone = TestWorld.Ahead("Stone");
         Engine.Run(0.2f);
         Assert.False(stone.activeSelf);
-        GameObject tree = Ahead(Prefab("Tree"));
+        GameObject tree = TestWorld.Ahead("Tree");
         Engine.Run(0.2f);
         Assert.False(tree.activeSelf);
         Assert.True(car.active);
 
         car.isShield = false;
-        stone = Ahead(Prefab("Stone"));
+        stone = TestWorld.Ahead("Stone");
         Engine.Run(0.2f);
         Assert.True(stone.activeSelf);
         Assert.False(car.active);
@@ -101,7 +89,7 @@ public class RunTests
     {
         TestWorld.Launch();
         VehicleController car = TestWorld.Play();
-        Ahead(Prefab("Stone"));
+        TestWorld.Ahead("Stone");
         Engine.Run(0.2f);
         Assert.False(car.active);
         Assert.True(car.transform.FindChild("Jeep physics").GetComponent<Rigidbody>().velocity.y > 3);
@@ -123,7 +111,7 @@ public class RunTests
     {
         TestWorld.Launch();
         VehicleController car = TestWorld.Play();
-        GameObject stone = Ahead(Prefab("Stone"));
+        GameObject stone = TestWorld.Ahead("Stone");
         Engine.Run(6f);
         stone.Recycle();
         Image circle = TestWorld.Object("PlayCanvas/CountTimePopup/Circle").GetComponent<Image>();
@@ -146,7 +134,7 @@ public class RunTests
         Engine.Run(2f);
         Assert.True(second.active && GameData.Instance.Score > (int)banked);
 
-        Ahead(Prefab("Stone"));
+        TestWorld.Ahead("Stone");
         Engine.Run(6f);
         Assert.Equal(0f, Scale(PopupManagement.Instance.countTimePopup).x);
         Assert.Equal(1f, Scale(TestWorld.Object("PlayCanvas/GameOverPopup")).x);
@@ -160,7 +148,7 @@ public class RunTests
         TestWorld.Launch();
         GameData.Instance.Coin = 150;
         TestWorld.Play();
-        Ahead(Prefab("Stone"));
+        TestWorld.Ahead("Stone");
         Engine.Run(11f);
         Assert.Equal(1f, Scale(TestWorld.Object("PlayCanvas/GameOverPopup")).x);
         Assert.Equal(1, VmaxManager.Instance.InterstitialsShown);

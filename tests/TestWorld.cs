@@ -68,6 +68,19 @@ public static class TestWorld
         return BlocksManager._Instance.Target.transform.parent.GetComponent<VehicleController>();
     }
 
+    /// <summary>A prefab by its path under the scene's prefab holder, e.g. "Stone" or "Cubes/Cube".</summary>
+    public static GameObject Prefab(string path)
+    {
+        return Example.Scene.Prefabs.transform.FindChild(path).gameObject;
+    }
+
+    /// <summary>Puts a pooled copy of a prefab on the road just ahead of the vehicle.</summary>
+    public static GameObject Ahead(string prefab)
+    {
+        Vector3 target = BlocksManager._Instance.Target.transform.position;
+        return Prefab(prefab).Spawn(new Vector3(target.x, 0, target.z + 8));
+    }
+
     public static T Find<T>() where T : Component
     {
         foreach (GameObject go in Example.Scene.All())
