@@ -116,13 +116,11 @@ namespace Example
             objects.Sort((a, b) => b.activeInHierarchy.CompareTo(a.activeInHierarchy));
             foreach (GameObject go in objects)
             {
+                foreach (Component c in go.GetComponents<Component>())
                 {
-                    foreach (Component c in go.GetComponents<Component>())
+                    if (c.GetType().Name == typeName)
                     {
-                        if (c.GetType().Name == typeName)
-                        {
-                            return c;
-                        }
+                        return c;
                     }
                 }
             }

@@ -25,13 +25,9 @@ public class Block : MonoBehaviour
         BlocksManager manager = BlocksManager._Instance;
         int[] weights = Level == 4 ? manager.percentLevel4 : Level == 3 ? manager.percentLevel3 : Level == 2 ? manager.percentLevel2 : manager.percentLevel1;
         int total = 0;
-        for (int i = 0; i < weights.Length && i < manager.objectObstacle.Length; i++)
+        for (int i = 0; i < weights.Length; i++)
         {
             total += weights[i];
-        }
-        if (total <= 0)
-        {
-            return Random.Range(0, manager.objectObstacle.Length);
         }
         int pick = Random.Range(0, total);
         for (int i = 0; ; i++)

@@ -12,9 +12,7 @@ namespace DG.Tweening
 
     public enum Ease
     {
-        Unset,
-        Linear,
-        OutQuad
+        Linear
     }
 
     public class Tween
@@ -28,7 +26,6 @@ namespace DG.Tweening
         internal float elapsed;
         internal bool started;
         internal bool ignoreTimeScale;
-        internal Ease ease = Ease.OutQuad;
         internal TweenCallback onComplete;
         private static readonly List<Tween> running = new List<Tween>();
 
@@ -106,7 +103,6 @@ namespace DG.Tweening
         /// <summary>Kept for the caller; every tween here moves linearly.</summary>
         public static T SetEase<T>(this T t, Ease ease) where T : Tween
         {
-            t.ease = ease;
             return t;
         }
     }

@@ -1,5 +1,5 @@
 // Stand-in for the MasterAudio plug-in (DarkTonic.MasterAudio), written for this project: there
-// is no audio device, so it keeps the mute, pause and volume state and writes each sound and
+// is no audio device, so it keeps the mute and volume state and writes each sound and
 // playlist clip it is asked to play to the log (and to Played).
 using System.Collections.Generic;
 using UnityEngine;
@@ -13,7 +13,6 @@ namespace DarkTonic.MasterAudio
         public static bool MixerMuted;
         public static bool PlaylistsMuted;
         public static readonly HashSet<string> MutedGroups = new HashSet<string>();
-        public static readonly HashSet<string> PausedGroups = new HashSet<string>();
         /// <summary>Every sound group and playlist clip asked for, oldest first.</summary>
         public static readonly List<string> Played = new List<string>();
 
@@ -24,20 +23,17 @@ namespace DarkTonic.MasterAudio
                 MasterVolumeLevel = PlaylistMasterVolume = 1f;
                 MixerMuted = PlaylistsMuted = false;
                 MutedGroups.Clear();
-                PausedGroups.Clear();
                 Played.Clear();
             };
         }
 
         public static void PlaySound(string sType, float volumePercentage = 1f, float? pitch = null, float delaySoundTime = 0f, string variationName = null, bool isChaining = false, bool isSingleSubscribedPlay = false)
         {
-            PausedGroups.Remove(sType);
             Play("sound " + sType + (MutedGroups.Contains(sType) || MixerMuted ? " (muted)" : ""));
         }
 
         public static void PauseSoundGroup(string sType)
         {
-            PausedGroups.Add(sType);
         }
 
         public static void MuteGroup(string sType)

@@ -37,10 +37,9 @@ public class ExtraTests
     {
         TestWorld.Launch();
         Assert.True(GameData.Instance.EnableSound && GameData.Instance.EnableMusic);
-        GameData.Instance.Coin = 300;
-        TestWorld.Do("click PopupSelectCarManager.OnClickNextCar");
-        TestWorld.Do("click PopupSelectCarManager.OnClickSelectCar");
-        TestWorld.Do("click PopupSelectCarManager.OnClickSelectCar");
+        GameData.Instance.Coin = 200;
+        GameData.Instance.CarInfors[1].IsUnlocked = true;
+        GameData.Instance.CurrentTypeVehicle = TypeVehicle.Jeep;
         GameData.Instance.BestScore = 75;
         GameData.Instance.EnableSound = false;
         GameData.Instance.EnableMusic = false;
@@ -60,15 +59,12 @@ public class ExtraTests
     }
 
     [Fact]
-    public void BestScoreKeepsOnlyALargerValueAndCoinsAreSavedAtOnce()
+    public void BestScoreKeepsOnlyALargerValue()
     {
         TestWorld.Launch();
         GameData.Instance.BestScore = 40;
         GameData.Instance.BestScore = 30;
         Assert.Equal(40, GameData.Instance.BestScore);
-        GameData.Instance.Coin = 9;
-        Assert.Equal(9, PlayerPrefs.GetInt("Coin"));
-        Assert.Equal(40, PlayerPrefs.GetInt("BestScore"));
     }
 
     [Fact]

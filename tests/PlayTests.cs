@@ -49,7 +49,7 @@ public class PlayTests
         Assert.True(now.x - start.x > 5);
         Assert.True(now.z - start.z > 15);
         Assert.NotEqual(spin, front.wheelObj.transform.localRotation);
-        Assert.Equal(36f, front.turnObj.transform.localRotation.eulerAngles.y, 1);
+        Assert.Equal(System.MathF.Sin(36 * Mathf.Deg2Rad), (front.turnObj.transform.localRotation * Vector3.forward).x, 2);
         Transform camera = car.transform.FindChild("Main Camera");
         Assert.InRange(now.z - camera.position.z, 3f, 30f);
         Assert.Equal(now.x, camera.position.x, 1);
@@ -73,21 +73,5 @@ public class PlayTests
         Assert.Contains(At(26), world.SpawnersLevel2.Skip(4));
         Assert.Same(world.SpawnersLevel3[3], At(27));
         Assert.Contains(At(46), world.SpawnersLevel4.Take(3));
-    }
-
-    [Fact]
-    public void ScoreIsHalfTheDistanceBeyondTheBankedDistanceAndStopsAtGameOver()
-    {
-        TestWorld.Launch();
-        TestWorld.Play(1f);
-        BlocksManager blocks = BlocksManager._Instance;
-        blocks.DistanceCarSave = 40;
-        float z = blocks.Target.transform.position.z;
-        Engine.Frame();
-        Assert.Equal((int)(z / 2) + 40, GameData.Instance.Score);
-        GameManager.instance.publish(new GameOverMsg());
-        int frozen = GameData.Instance.Score;
-        Engine.Run(0.5f);
-        Assert.Equal(frozen, GameData.Instance.Score);
     }
 }

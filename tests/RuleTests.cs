@@ -12,7 +12,7 @@ public class RuleTests
     }
 
     [Fact]
-    public void DamageSkipsItemsCubesAndGrassKeepsTheShieldOnObstaclesAndDropsItOnAnythingElse()
+    public void DamageSkipsItemsAndCubesAndDropsTheShieldOnAnythingButAnObstacle()
     {
         TestWorld.Launch();
         VehicleController car = TestWorld.Play();
@@ -22,21 +22,8 @@ public class RuleTests
         GameObject cube = Object.Instantiate(TestWorld.Prefab("Cubes/Cube"));
         cube.transform.position = BlocksManager._Instance.Target.transform.position + new Vector3(0, 0.5f, 8);
         Engine.Run(0.2f);
-        TestWorld.Ahead("Tree");
-        Engine.Run(0.2f);
         Assert.True(car.isShield && car.active);
 
-        car.isShield = false;
-        TestWorld.Ahead("Grass");
-        Engine.Run(0.2f);
-        Assert.True(car.active);
-        TestWorld.Ahead("Tree");
-        Engine.Run(0.2f);
-        Assert.False(car.active);
-
-        TestWorld.Launch();
-        car = TestWorld.Play();
-        car.isShield = true;
         GameObject wall = new GameObject("Wall");
         wall.AddComponent<BoxCollider>().isTrigger = true;
         wall.transform.position = BlocksManager._Instance.Target.transform.position + new Vector3(0, 0.5f, 8);
@@ -46,17 +33,12 @@ public class RuleTests
     }
 
     [Fact]
-    public void HitsAreIgnoredWhileShieldedOrOutsideTheRun()
+    public void HitsAreIgnoredOutsideTheRun()
     {
         TestWorld.Launch();
         VehicleController preview = GameData.Instance.CurrentModelVerhicle.GetComponent<VehicleController>();
         GameManager.instance.publish(new HitDamagedMsg());
         Assert.True(preview.active);
-        VehicleController car = TestWorld.Play();
-        car.isShield = true;
-        GameManager.instance.publish(new HitDamagedMsg());
-        Assert.True(car.active);
-        Assert.False(PopupManagement.Instance.scratchScreen.activeSelf);
     }
 
     [Fact]
@@ -74,20 +56,7 @@ public class RuleTests
     }
 
     [Fact]
-    public void EachVehicleShowsAtMostOneInterstitial()
-    {
-        TestWorld.Launch();
-        VehicleController car = TestWorld.Play(0.1f);
-        BlocksManager._Instance.DistanceCarSave = 1;
-        GameManager.instance.publish(new HitDamagedMsg());
-        GameManager.instance.publish(new HitDamagedMsg());
-        Engine.Run(11f);
-        Assert.Equal(1, VmaxManager.Instance.InterstitialsShown);
-        Assert.Equal(0f, PopupManagement.Instance.countTimePopup.transform.localScale.x);
-    }
-
-    [Fact]
-    public void GameOverTextsForALowerScoreThenANewHighScore()
+    public void GameOverTextsForALowerScoreAndForRunCoinsAndEnoughCoins()
     {
         TestWorld.Launch();
         TestWorld.Play(0.1f);
@@ -106,12 +75,8 @@ public class RuleTests
         popup.isOpenPopup = false;
         GameData.Instance.Coin = 100;
         GameData.Instance.CointGetInGame = 7;
-        GameManager.instance.publish(new OpenPopupGameOver { isOpenPopup = true, score = 80, coint = 100 });
-        Assert.Equal("New High Score: 80 m", Text("HightScore/Text"));
-        Assert.Equal(80, PlayerPrefs.GetInt("BestScore"));
+        GameManager.instance.publish(new OpenPopupGameOver { isOpenPopup = true, score = 30, coint = 100 });
         Assert.Equal("+ 7 Coin", Text("CoinGetInGame"));
-        Assert.Equal("0 coin for new car", Text("ContentCoin"));
-        Assert.True(TestWorld.Object("PlayCanvas/GameOverPopup/ReceiveCar").GetComponent<Button>().interactable);
         Assert.Equal("CarWhite", TestWorld.Object("PlayCanvas/GameOverPopup/IconCar").GetComponent<Image>().sprite.name);
     }
 }

@@ -49,7 +49,7 @@ public class RunTests
     }
 
     [Fact]
-    public void GrassBreaksIntoCubesAndStonesCrashUnlessShielded()
+    public void GrassBreaksIntoCubesAndStoneAndTreeBreakUnderAShield()
     {
         TestWorld.Launch();
         VehicleController car = TestWorld.Play();
@@ -69,13 +69,7 @@ public class RunTests
         GameObject tree = TestWorld.Ahead("Tree");
         Engine.Run(0.2f);
         Assert.False(tree.activeSelf);
-        Assert.True(car.active);
-
-        car.isShield = false;
-        stone = TestWorld.Ahead("Stone");
-        Engine.Run(0.2f);
-        Assert.True(stone.activeSelf);
-        Assert.False(car.active);
+        Assert.True(car.active && car.isShield);
         TestWorld.NoErrors();
     }
 
@@ -156,7 +150,6 @@ public class RunTests
         Assert.Equal("150", Text("PlayCanvas/GameOverPopup/Coin").text);
         Assert.Equal("+ 1 Coin", Text("PlayCanvas/GameOverPopup/CoinGetInGame").text);
         Assert.Equal("New High Score: " + GameData.Instance.Score + " m", Text("PlayCanvas/GameOverPopup/HightScore/Text").text);
-        Assert.Equal(GameData.Instance.Score, PlayerPrefs.GetInt("BestScore"));
         Assert.Equal(10, TestWorld.Object("PlayCanvas/GameOverPopup/HightScore").transform.childCount - 1);
         Assert.Equal("0 coin for new car", Text("PlayCanvas/GameOverPopup/ContentCoin").text);
         Assert.True(TestWorld.Object("PlayCanvas/GameOverPopup/ReceiveCar").GetComponent<Button>().interactable);

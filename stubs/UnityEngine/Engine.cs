@@ -322,54 +322,37 @@ namespace UnityEngine
                 Debug.Log("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            Coroutine c = new Coroutine { owner = owner, methodName = methodName };
-            c.stack.Push(routine);
+            Coroutine c = new Coroutine { owner = owner, methodName = methodName, routine = routine };
             coroutines.Add(c);
             Advance(c);
             return c;
         }
 
-        /// <summary>Runs the coroutine up to its next yield; a yielded IEnumerator runs nested.</summary>
+        /// <summary>Runs the coroutine up to its next yield.</summary>
         private static void Advance(Coroutine c)
         {
-            while (!c.done)
+            bool moved;
+            try
             {
-                IEnumerator top = c.stack.Peek();
-                bool moved;
-                try
-                {
-                    moved = top.MoveNext();
-                }
-                catch (Exception e)
-                {
-                    Exceptions.Add(e);
-                    Debug.Log("Exception in coroutine of " + c.owner.GetType().Name + ": " + e);
-                    c.done = true;
-                    break;
-                }
-                if (c.done)
-                {
-                    break;
-                }
-                if (!moved)
-                {
-                    c.stack.Pop();
-                    c.done = c.stack.Count == 0;
-                    continue;
-                }
-                object yielded = top.Current;
-                if (yielded is IEnumerator nested)
-                {
-                    c.stack.Push(nested);
-                    continue;
-                }
-                c.waitingFor = yielded;
-                c.waitFrame = Time.frameCount;
-                c.waitEnd = endOfFrame;
-                c.resumeAt = yielded is WaitForSeconds wait ? Time.time + wait.seconds : 0;
+                moved = c.routine.MoveNext();
+            }
+            catch (Exception e)
+            {
+                Exceptions.Add(e);
+                Debug.Log("Exception in coroutine of " + c.owner.GetType().Name + ": " + e);
+                moved = false;
+            }
+            if (!moved || c.done)
+            {
+                c.done = true;
+                coroutines.Remove(c);
                 return;
             }
-            coroutines.Remove(c);
+            object yielded = c.routine.Current;
+            c.waitingFor = yielded;
+            c.waitFrame = Time.frameCount;
+            c.waitEnd = endOfFrame;
+            c.resumeAt = yielded is WaitForSeconds wait ? Time.time + wait.seconds : 0;
         }
 
         private static void ResumeCoroutines(bool atEndOfFrame)
@@ -399,10 +382,6 @@ namespace UnityEngine
                 else if (w is CustomYieldInstruction custom)
                 {
                     ready = !custom.keepWaiting;
-                }
-                else if (w is Coroutine inner)
-                {
-                    ready = inner.done;
                 }
                 else
                 {
@@ -540,7 +519,7 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal string methodName;
-        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        internal IEnumerator routine;
         internal object waitingFor;
         internal int waitFrame;
         internal bool waitEnd;

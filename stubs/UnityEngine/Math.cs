@@ -84,10 +84,6 @@ namespace UnityEngine
         public float x, y;
 
         public Vector2(float x, float y) { this.x = x; this.y = y; }
-
-        public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0f);
-        public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
-
     }
 
     public struct Quaternion : IEquatable<Quaternion>
@@ -142,8 +138,6 @@ namespace UnityEngine
             float n = Dot(q, q);
             return n > 0f ? new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n) : q;
         }
-
-        public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
 
         /// <summary>Forward axis along forward, up axis as close to up as possible; zero forward gives identity.
         /// If up is parallel to forward, the shortest rotation from Vector3.forward is used.</summary>
@@ -202,38 +196,6 @@ namespace UnityEngine
             return len > 0f ? new Quaternion(q.x / len, q.y / len, q.z / len, q.w / len) : identity;
         }
 
-        /// <summary>Degrees, each in 0..360; the inverse of Euler.</summary>
-        public Vector3 eulerAngles
-        {
-            get
-            {
-                // Elements of the rotation matrix R = Ry * Rx * Rz: m12 = -sin(x), m10 = cos(x)sin(z), m11 = cos(x)cos(z).
-                float m12 = 2f * (y * z - w * x), m10 = 2f * (x * y + w * z), m11 = 1f - 2f * (x * x + z * z);
-                float cx = MathF.Sqrt(m10 * m10 + m11 * m11);
-                float ex = MathF.Atan2(-m12, cx), ey, ez;
-                if (cx > 1e-6f)
-                {
-                    ey = MathF.Atan2(2f * (x * z + w * y), 1f - 2f * (x * x + y * y));
-                    ez = MathF.Atan2(m10, m11);
-                }
-                else
-                {
-                    // Gimbal lock (x = +-90): put all the yaw/roll into y.
-                    ey = MathF.Atan2(-2f * (x * z - w * y), 1f - 2f * (y * y + z * z));
-                    ez = 0f;
-                }
-                return new Vector3(Wrap(ex * Mathf.Rad2Deg), Wrap(ey * Mathf.Rad2Deg), Wrap(ez * Mathf.Rad2Deg));
-            }
-            set { this = Euler(value); }
-        }
-
-        private static float Wrap(float degrees)
-        {
-            degrees %= 360f;
-            if (degrees < 0f) degrees += 360f;
-            return degrees >= 360f ? 0f : degrees;
-        }
-
         public override string ToString() =>
             string.Format(CultureInfo.InvariantCulture, "({0:F5}, {1:F5}, {2:F5}, {3:F5})", x, y, z, w);
     }
@@ -249,14 +211,9 @@ namespace UnityEngine
         public static float Sqrt(float f) => MathF.Sqrt(f);
         public static float Pow(float f, float p) => MathF.Pow(f, p);
         public static float Sin(float f) => MathF.Sin(f);
-        public static float Cos(float f) => MathF.Cos(f);
-        public static float Atan2(float y, float x) => MathF.Atan2(y, x);
         public static float Max(float a, float b) => a > b ? a : b;
-        public static int Max(int a, int b) => a > b ? a : b;
         public static float Min(float a, float b) => a < b ? a : b;
-        public static int Min(int a, int b) => a < b ? a : b;
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
-        public static int Clamp(int value, int min, int max) => value < min ? min : value > max ? max : value;
         public static float Clamp01(float value) => Clamp(value, 0f, 1f);
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
     }
@@ -272,9 +229,6 @@ namespace UnityEngine
 
         /// <summary>min inclusive, max exclusive; returns min when max &lt;= min.</summary>
         public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
-
-        /// <summary>Both ends included.</summary>
-        public static float Range(float min, float max) => min + (max - min) * value;
     }
 
     public struct Color
@@ -292,11 +246,6 @@ namespace UnityEngine
         private float xMin, yMin, w, h;
 
         public Rect(float x, float y, float width, float height) { xMin = x; yMin = y; w = width; h = height; }
-
-        public float x { get => xMin; set => xMin = value; }
-        public float y { get => yMin; set => yMin = value; }
-        public float width { get => w; set => w = value; }
-        public float height { get => h; set => h = value; }
     }
 
     public struct Bounds
@@ -307,7 +256,6 @@ namespace UnityEngine
 
         public Vector3 center { get => c; set => c = value; }
         public Vector3 size { get => e * 2f; set => e = value * 0.5f; }
-        public Vector3 extents { get => e; set => e = value; }
         public Vector3 min => c - e;
         public Vector3 max => c + e;
 

@@ -109,10 +109,6 @@ namespace UnityEngine
         public int layer;
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         /// <summary>A RectTransform among the types makes the transform a RectTransform.</summary>
         public GameObject(string name, params Type[] types)
         {
@@ -263,7 +259,6 @@ namespace UnityEngine
         public string tag
         {
             get { return gameObject.tag; }
-            set { gameObject.tag = value; }
         }
 
         public T GetComponent<T>()
