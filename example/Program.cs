@@ -14,6 +14,17 @@ namespace Example
     /// </summary>
     public static class Program
     {
+        private static readonly Dictionary<string, string> Usage = new Dictionary<string, string>
+        {
+            { "wait", "wait S" },
+            { "click", "click Type.Method, or click Type.Property value" },
+            { "axis", "axis NAME VALUE" },
+            { "press", "press KEY" },
+            { "release", "release KEY" },
+            { "mouse", "mouse X Y" },
+            { "where", "where NAME" },
+        };
+
         public static void Main()
         {
             Scene.Build();
@@ -29,7 +40,10 @@ namespace Example
             }
         }
 
-        /// <summary>Runs one command; returns an error text, or null.</summary>
+        /// <summary>
+        /// Runs one command; returns an error text (a malformed command's usage), or null. As a
+        /// click handled in Unity's Update, the destroys it asks for are done before the next frame.
+        /// </summary>
         public static string Execute(string line)
         {
             string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -37,7 +51,21 @@ namespace Example
             {
                 return null;
             }
-            string rest = line.Substring(words[0].Length).Trim();
+            string error;
+            try
+            {
+                error = Command(words, line.Substring(words[0].Length).Trim());
+            }
+            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is OverflowException || e is InvalidCastException)
+            {
+                error = "usage: " + Usage[words[0]];
+            }
+            Engine.DestroyPending();
+            return error;
+        }
+
+        private static string Command(string[] words, string rest)
+        {
             switch (words[0])
             {
                 case "wait":
@@ -53,7 +81,11 @@ namespace Example
                     KeyCode key;
                     if (!Enum.TryParse(words[1], out key))
                     {
-                        Input.PressButton(words[1]);
+                        // A button is read only as it goes down (GetButtonDown); its release changes nothing.
+                        if (words[0] == "press")
+                        {
+                            Input.PressButton(words[1]);
+                        }
                     }
                     else if (words[0] == "press")
                     {
@@ -73,6 +105,19 @@ namespace Example
                 case "show":
                     Console.Write(Show());
                     return null;
+                case "where":
+                    if (rest.Length == 0)
+                    {
+                        return "usage: " + Usage["where"];
+                    }
+                    foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+                    {
+                        if (t.name == rest || t.name == rest + "(Clone)")
+                        {
+                            Console.WriteLine("  object " + Path(t) + ": " + t.position);
+                        }
+                    }
+                    return null;
                 default:
                     return "unknown command: " + words[0];
             }
@@ -87,7 +132,7 @@ namespace Example
             string[] parts = words.Length > 1 ? words[1].Split('.') : new string[0];
             if (parts.Length != 2)
             {
-                return "click Type.Method";
+                return "usage: " + Usage["click"];
             }
             Component target = Find(parts[0]);
             if (target == null)
@@ -95,17 +140,26 @@ namespace Example
                 return "no active " + parts[0] + " in the scene";
             }
             PropertyInfo property = target.GetType().GetProperty(parts[1]);
-            if (property != null && words.Length > 2)
-            {
-                property.SetValue(target, Convert.ChangeType(words[2], property.PropertyType, CultureInfo.InvariantCulture));
-                return null;
-            }
             MethodInfo method = target.GetType().GetMethod(parts[1], Type.EmptyTypes);
-            if (method == null)
+            try
             {
-                return parts[0] + " has no public method " + parts[1];
+                if (property != null && words.Length > 2)
+                {
+                    property.SetValue(target, Convert.ChangeType(words[2], property.PropertyType, CultureInfo.InvariantCulture));
+                    return null;
+                }
+                if (method == null)
+                {
+                    return parts[0] + " has no public method " + parts[1];
+                }
+                method.Invoke(target, null);
             }
-            method.Invoke(target, null);
+            catch (TargetInvocationException e)
+            {
+                // Logged as the frame loop logs a script's exception; the next command is read.
+                Engine.Exceptions.Add(e.InnerException);
+                Debug.Log("Exception in " + parts[0] + "." + parts[1] + ": " + e.InnerException);
+            }
             return null;
         }
 
@@ -128,8 +182,9 @@ namespace Example
         }
 
         /// <summary>
-        /// The screen: state and time scale, then each visible Text, Button, Animator's bools and
-        /// camera position. Visible: active in the hierarchy with no zero scale on the way up.
+        /// The screen: state and time scale, then each visible Text, Button, Animator's bools,
+        /// CanvasGroup's alpha and camera position. Visible: active in the hierarchy with no zero
+        /// scale on the way up.
         /// </summary>
         public static string Show()
         {
@@ -155,6 +210,10 @@ namespace Example
                     else if (c is Animator animator)
                     {
                         screen.AppendLine("  animator " + Path(go.transform) + ": IsOpen " + animator.GetBool("IsOpen"));
+                    }
+                    else if (c is CanvasGroup group)
+                    {
+                        screen.AppendLine("  canvas group " + Path(go.transform) + ": alpha " + group.alpha.ToString(CultureInfo.InvariantCulture));
                     }
                     else if (c is Camera camera && camera.enabled)
                     {

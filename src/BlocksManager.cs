@@ -162,6 +162,7 @@ public class BlocksManager : MonoBehaviour
         string pathVehicle = "Prefabs/"+GameData.Instance.CurrentTypeVehicle.ToString() ;
         GameObject i = Instantiate((GameObject)Resources.Load(pathVehicle));
         
+        i.transform.parent = ManagerStateGame.Instance.PlayScreen.transform;
         i.transform.position = new Vector3(0, 10,1);
         car.Add(i);
 

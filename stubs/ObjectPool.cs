@@ -1,7 +1,7 @@
 // Stand-in for the object pool the game's scripts call as extension methods (Spawn, Recycle),
 // written for this project. Spawn reuses a recycled copy of the prefab, or instantiates one,
 // places and activates it; Recycle deactivates a spawned copy and keeps it for reuse under the
-// pool's own object, and destroys an object that was not spawned.
+// pool's own object (its world pose kept), and destroys an object that was not spawned.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -85,6 +85,6 @@ public static class ObjectPool
         {
             holder = new GameObject("ObjectPool");
         }
-        go.transform.SetParent(holder.transform, false);
+        go.transform.SetParent(holder.transform);
     }
 }

@@ -11,6 +11,12 @@ public class ExtraTests
     public void HighwayCarsCrossWrapAndStopWhenHit()
     {
         TestWorld.Launch();
+        TestWorld.Play(2f, false);
+        CarMoveOnHighway[] crossing = Object.FindObjectsOfType<CarMoveOnHighway>();
+        Assert.NotEmpty(crossing);
+        Assert.All(crossing, car => Assert.NotEqual(0f, car.transform.localPosition.x));
+
+        TestWorld.Launch();
         TestWorld.Play(0.1f);
         Vector3 at = BlocksManager._Instance.Target.transform.position + new Vector3(0, 0, 300);
         GameObject highway = TestWorld.Prefab("Highway1").Spawn(at);

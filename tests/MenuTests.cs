@@ -72,6 +72,17 @@ public class MenuTests
     }
 
     [Fact]
+    public void ABadCommandOrAScriptExceptionLeavesTheNextCommandRunning()
+    {
+        TestWorld.Launch();
+        Assert.Equal("usage: wait S", Example.Program.Execute("wait 1s"));
+        TestWorld.Do("click ContinuePopupManager.WatchVideo");
+        Assert.IsType<System.NullReferenceException>(Assert.Single(Engine.Exceptions));
+        TestWorld.Do("click ManagerMenuAnimation.OnClickCar");
+        Assert.True(PopupManagement.Instance.FooterSelectCar.GetBool("IsOpen"));
+    }
+
+    [Fact]
     public void GarageBuysOnlyAboveThePriceAndSelectsOnlyUnlockedCars()
     {
         TestWorld.Launch();

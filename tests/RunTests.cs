@@ -18,13 +18,14 @@ public class RunTests
         TestWorld.Launch();
         VehicleController car = TestWorld.Play();
         GameObject coin = TestWorld.Ahead("Coin");
+        Vector3 at = coin.transform.position;
         Engine.Run(0.4f);
         Assert.False(coin.activeSelf);
         Assert.Equal(1, GameData.Instance.Coin);
         Assert.Equal(1, GameData.Instance.CointGetInGame);
         Assert.Equal("1", Text("PlayCanvas/Header/Coin").text);
         EffectCoin coinEffect = Object.FindObjectOfType<EffectCoin>();
-        Assert.NotNull(coinEffect);
+        Assert.Equal(at + Vector3.forward, coinEffect.transform.position);
         Engine.Run(3f);
         Assert.False(coinEffect.gameObject.activeSelf);
 
@@ -127,12 +128,18 @@ public class RunTests
         Assert.False(TestWorld.Object("PlayCanvas/NumberDelay").activeSelf);
         Engine.Run(2f);
         Assert.True(second.active && GameData.Instance.Score > (int)banked);
+        Assert.Equal(ManagerStateGame.Instance.PlayScreen.transform, second.transform.parent);
 
         TestWorld.Ahead("Stone");
         Engine.Run(6f);
         Assert.Equal(0f, Scale(PopupManagement.Instance.countTimePopup).x);
         Assert.Equal(1f, Scale(TestWorld.Object("PlayCanvas/GameOverPopup")).x);
         Assert.Equal(1, VmaxManager.Instance.InterstitialsShown);
+
+        TestWorld.Do("click PopupGameOverManager.OnClickPlay");
+        Engine.Run(1.4f);
+        Assert.True(BlocksManager._Instance.Target.transform.parent.GetComponent<VehicleController>().active);
+        Assert.Equal(0f, Scale(PopupManagement.Instance.countTimePopup).x);
         TestWorld.NoErrors();
     }
 

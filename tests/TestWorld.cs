@@ -74,11 +74,13 @@ public static class TestWorld
         return Example.Scene.Prefabs.transform.FindChild(path).gameObject;
     }
 
-    /// <summary>Puts a pooled copy of a prefab on the road just ahead of the vehicle.</summary>
+    /// <summary>Puts a pooled copy of a prefab on the road just ahead of the vehicle, under a marker as blocks place them.</summary>
     public static GameObject Ahead(string prefab)
     {
         Vector3 target = BlocksManager._Instance.Target.transform.position;
-        return Prefab(prefab).Spawn(new Vector3(target.x, 0, target.z + 8));
+        GameObject marker = new GameObject("Marker");
+        marker.transform.position = new Vector3(target.x, 0, target.z + 8);
+        return Prefab(prefab).Spawn(marker.transform);
     }
 
     public static T Find<T>() where T : Component

@@ -1,6 +1,7 @@
 // Stand-in for the Unity player loop, written for this project: it runs the scripts' messages,
 // coroutines, invokes, physics steps and destroys frame by frame, and copies objects for
-// Instantiate. The start (example/) and the tests drive it through Engine.Frame, Run and Reset.
+// Instantiate. The start (example/) and the tests drive it through Engine.Frame, Run, DestroyPending
+// and Reset.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -109,12 +110,21 @@ namespace UnityEngine
             GUI.clicked.Clear();
             ResumeCoroutines(true);
             Input.EndFrame();
+            DestroyPending();
+            Time.frameCount++;
+        }
+
+        /// <summary>
+        /// Carries out the destroys asked for so far, as the end of a frame does. The start calls it
+        /// after each command, as a click handled in Unity's Update is followed by that frame's end.
+        /// </summary>
+        public static void DestroyPending()
+        {
             foreach (Object obj in pendingDestroy.ToArray())
             {
                 DestroyNow(obj);
             }
             pendingDestroy.Clear();
-            Time.frameCount++;
         }
 
         private static void RunStarts()

@@ -100,6 +100,20 @@ namespace UnityEngine
             }
             return null;
         }
+
+        /// <summary>Every component of type T on the objects active in the hierarchy.</summary>
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            List<T> found = new List<T>();
+            foreach (GameObject go in Engine.objects)
+            {
+                if (go.activeInHierarchy)
+                {
+                    found.AddRange(go.GetComponents<T>());
+                }
+            }
+            return found.ToArray();
+        }
     }
 
     public class GameObject : Object
