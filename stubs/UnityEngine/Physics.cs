@@ -221,17 +221,34 @@ namespace UnityEngine
         {
             List<Collider> colliders = ActiveColliders();
             Dictionary<Collider, Rigidbody> bodyOf = new Dictionary<Collider, Rigidbody>();
+            Dictionary<Rigidbody, List<Collider>> solidsOf = new Dictionary<Rigidbody, List<Collider>>();
+            List<Collider> ground = new List<Collider>();
             foreach (Collider c in colliders)
             {
-                bodyOf[c] = c.attachedRigidbody;
+                Rigidbody body = bodyOf[c] = c.attachedRigidbody;
+                if (c.isTrigger)
+                {
+                    continue;
+                }
+                if (body == null)
+                {
+                    ground.Add(c);
+                }
+                else if (solidsOf.TryGetValue(body, out List<Collider> solids))
+                {
+                    solids.Add(c);
+                }
+                else
+                {
+                    solidsOf[body] = new List<Collider> { c };
+                }
             }
-            List<Collider> ground = colliders.FindAll(c => !c.isTrigger && bodyOf[c] == null);
             foreach (GameObject go in Engine.objects.ToArray())
             {
                 Rigidbody body = go.activeInHierarchy ? go.GetComponent<Rigidbody>() : null;
                 if (body != null)
                 {
-                    Move(body, dt, colliders.FindAll(c => !c.isTrigger && bodyOf[c] == body), ground);
+                    Move(body, dt, solidsOf.TryGetValue(body, out List<Collider> own) ? own : new List<Collider>(), ground);
                 }
             }
             HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
