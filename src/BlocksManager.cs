@@ -136,12 +136,12 @@ public class BlocksManager : MonoBehaviour
 
 
     /// <summary>
-    /// Keeps the score going: the old vehicle's z is banked, the track is rebuilt from z 0, and a
-    /// new vehicle replaces the old one.
+    /// Keeps the score going: the old vehicle's z / 2, as the score counts it, is banked, the track
+    /// is rebuilt from z 0, and a new vehicle replaces the old one.
     /// </summary>
     public void RestartGame()
     {
-        DistanceCarSave += (int)Target.transform.localPosition.z;
+        DistanceCarSave += (int)(Target.transform.localPosition.z / 2);
 
         CLog.Log("Restart game , spawn new car, spawn new block");
         
@@ -281,7 +281,7 @@ public class BlocksManager : MonoBehaviour
             else if (count % 3 == 2)
             {
                 isRotate = false;
-                int randomBlockTrasfer = UnityEngine.Random.Range(4, world.Spawners.Length);
+                int randomBlockTrasfer = UnityEngine.Random.Range(4, world.SpawnersLevel2.Length);
                 BlockSpawnerTrasfer = world.SpawnersLevel2[randomBlockTrasfer];
 
             }
@@ -306,7 +306,7 @@ public class BlocksManager : MonoBehaviour
             else if (count % 3 == 2)
             {
                 isRotate = false;
-                int randomBlockTrasfer = UnityEngine.Random.Range(4, world.Spawners.Length);
+                int randomBlockTrasfer = UnityEngine.Random.Range(4, world.SpawnersLevel3.Length);
                 BlockSpawnerTrasfer = world.SpawnersLevel3[randomBlockTrasfer];
 
             }
@@ -331,7 +331,7 @@ public class BlocksManager : MonoBehaviour
             else if (count % 3 == 2)
             {
                 isRotate = false;
-                int randomBlockTrasfer = UnityEngine.Random.Range(4, world.Spawners.Length);
+                int randomBlockTrasfer = UnityEngine.Random.Range(4, world.SpawnersLevel4.Length);
                 BlockSpawnerTrasfer = world.SpawnersLevel4[randomBlockTrasfer];
 
             }

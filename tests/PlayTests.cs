@@ -73,5 +73,7 @@ public class PlayTests
         Assert.Contains(At(26), world.SpawnersLevel2.Skip(4));
         Assert.Same(world.SpawnersLevel3[3], At(27));
         Assert.Contains(At(46), world.SpawnersLevel4.Take(3));
+        world.SpawnersLevel2 = world.SpawnersLevel2.Take(5).ToArray();
+        Assert.All(Enumerable.Range(0, 20), i => Assert.Same(world.SpawnersLevel2[4], At(11)));
     }
 }

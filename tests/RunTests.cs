@@ -116,7 +116,7 @@ public class RunTests
         Engine.Run(0.2f);
         Assert.True(car == null);
         VehicleController second = BlocksManager._Instance.Target.transform.parent.GetComponent<VehicleController>();
-        Assert.Equal((int)banked, BlocksManager._Instance.DistanceCarSave);
+        Assert.Equal((int)(banked / 2), BlocksManager._Instance.DistanceCarSave);
         Assert.False(PopupManagement.Instance.scratchScreen.activeSelf);
         Assert.Equal(0f, Time.timeScale);
         Assert.Equal("3", Text("PlayCanvas/NumberDelay").text);
@@ -127,7 +127,7 @@ public class RunTests
         Assert.Equal(1f, Time.timeScale);
         Assert.False(TestWorld.Object("PlayCanvas/NumberDelay").activeSelf);
         Engine.Run(2f);
-        Assert.True(second.active && GameData.Instance.Score > (int)banked);
+        Assert.True(second.active && GameData.Instance.Score > (int)(banked / 2));
         Assert.Equal(ManagerStateGame.Instance.PlayScreen.transform, second.transform.parent);
 
         TestWorld.Ahead("Stone");
