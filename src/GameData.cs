@@ -50,7 +50,7 @@ public class GameData
         {
             if (this.score < 0)
             {
-                this.score = PlayerPrefs.GetInt("BestScore", 0);
+                this.score = 0;
             }
             return this.score;
         }
@@ -78,7 +78,7 @@ public class GameData
         set
         {
             // Only a larger value is stored and announced; equal or lower values are ignored.
-            if (value > this.bestScore)
+            if (value > this.BestScore)
             {
                 this.bestScore = value;
                 PlayerPrefs.SetInt("BestScore", value);

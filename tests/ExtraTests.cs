@@ -51,6 +51,8 @@ public class ExtraTests
         GameData.Instance.EnableMusic = false;
 
         TestWorld.Launch(freshInstall: false);
+        Assert.Equal(0, GameData.Instance.Score);
+        GameData.Instance.BestScore = 30;
         Assert.Equal(200, GameData.Instance.Coin);
         Assert.Equal(75, GameData.Instance.BestScore);
         Assert.Equal(TypeVehicle.Jeep, GameData.Instance.CurrentTypeVehicle);
