@@ -61,8 +61,8 @@ public class PlayerController : MonoBehaviour {
 
 
 	public void RespawnPlayer(){
-		// Moves CharacterGameobj to the position recorded from this transform in Start.
-		CharacterGameobj.transform.position = startPosition;
+		// Moves this transform, and CharacterGameobj with it, back to the position recorded in Start.
+		transform.position = startPosition;
 	}
 
 	void FixedUpdate () 

@@ -110,6 +110,9 @@ public class ExtraTests
         Engine.Run(1f);
         Assert.True(runner.position.z - start.z > 5);
         Assert.InRange(runner.position.x - start.x, 9f, 11f);
+        TestWorld.Do("click PlayerController.RespawnPlayer");
+        Assert.Equal(0f, runner.position.z);
+        Assert.Equal(runner.position, runner.FindChild("Character").position);
 
         TestWorld.Do("press DownArrow");
         Engine.Frame();
