@@ -51,12 +51,12 @@ public class PopupGameOverManager : MonoBehaviour
 
     private void OnDisable()
     {
-        // Plays the sound groups that OpenClosePopup muted.
-        MasterAudio.PlaySound("on_air", 1f, null, 0f, null, false, false);
-        MasterAudio.PlaySound("on_ground", 1f, null, 0f, null, false, false);
-        MasterAudio.PlaySound("crashes", 1f, null, 0f, null, false, false);
-        MasterAudio.PlaySound("shield", 1f, null, 0f, null, false, false);
-        MasterAudio.PlaySound("speed_up", 1f, null, 0f, null, false, false);
+        // Unmutes the sound groups that OpenClosePopup muted.
+        MasterAudio.UnmuteGroup("on_air");
+        MasterAudio.UnmuteGroup("on_ground");
+        MasterAudio.UnmuteGroup("crashes");
+        MasterAudio.UnmuteGroup("shield");
+        MasterAudio.UnmuteGroup("speed_up");
         // Clearing the guard lets the next game over open the popup again.
         this.isOpenPopup = false;
         base.transform.ScaleObject(0f, 0.1f, null);
@@ -168,14 +168,17 @@ public class PopupGameOverManager : MonoBehaviour
     {
         VmaxManager.Instance.ShowRewardVideo(delegate (bool success)
         {
-            // Adds the coins from this run, or 1 when none were collected, then refreshes the
-            // label and the new-car button.
-            GameData.Instance.Coin += (GameData.Instance.CointGetInGame == 0 ? 1 : GameData.Instance.CointGetInGame);
-            txtCoin.text = GameData.Instance.Coin.ToString();
-            SetUpBtnRecieveCar();
-            MasterAudio.PlaySound("x2", 1f, null, 0f, null, false, false);
-            // Hiding the button leaves one video reward per popup.
-            btnVideo.transform.gameObject.SetActive(false);
+            if (success)
+            {
+                // Adds the coins from this run, or 1 when none were collected, then refreshes the
+                // label and the new-car button.
+                GameData.Instance.Coin += (GameData.Instance.CointGetInGame == 0 ? 1 : GameData.Instance.CointGetInGame);
+                txtCoin.text = GameData.Instance.Coin.ToString();
+                SetUpBtnRecieveCar();
+                MasterAudio.PlaySound("x2", 1f, null, 0f, null, false, false);
+                // Hiding the button leaves one video reward per popup.
+                btnVideo.transform.gameObject.SetActive(false);
+            }
         });
     }
 

@@ -41,6 +41,11 @@ namespace DarkTonic.MasterAudio
             MutedGroups.Add(sType);
         }
 
+        public static void UnmuteGroup(string sType)
+        {
+            MutedGroups.Remove(sType);
+        }
+
         public static void TriggerPlaylistClip(string clipName)
         {
             Play("playlist " + clipName);

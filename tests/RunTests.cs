@@ -175,6 +175,7 @@ public class RunTests
         TestWorld.Do("click PopupGameOverManager.OnClickPlay");
         Engine.Run(0.5f);
         Assert.Equal(StateGame.Play, ManagerStateGame.Instance.CurrentStateGame);
+        Assert.Empty(MasterAudio.MutedGroups);
         Assert.Equal(0f, Scale(TestWorld.Object("PlayCanvas/GameOverPopup")).x);
         Assert.True(BlocksManager._Instance.Target != null);
         TestWorld.Do("click PopupGameOverManager.OnClickBackToMenu");
