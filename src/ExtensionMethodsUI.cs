@@ -15,11 +15,11 @@ public static class ExtensionMethodsUI
         trans.DOScaleX(endValue, duration);
         trans.DOScaleY(endValue, duration).OnComplete(delegate
         {
+            if (callBack != null)
+            {
+                callBack();
+            }
         });
-        if (callBack != null)
-        {
-            callBack();
-        }
     }
 
     /// <summary>
@@ -34,7 +34,7 @@ public static class ExtensionMethodsUI
 
     public static void SetAnimation(this Animator animator, bool value, string name = "IsOpen", ExtensionMethodsUI.CallBack callBack = null)
     {
-        animator.SetBool("IsOpen", value);
+        animator.SetBool(name, value);
         // Without a CanvasGroup only the animator flag changes; with one, a closed panel stops
         // taking taps.
         CanvasGroup component = animator.GetComponent<CanvasGroup>();

@@ -296,6 +296,7 @@ public class VehicleController: MonoBehaviour
 
 		StartCoroutine ("CountTimeShield");
 
+		StopCoroutine ("SoundShield");
 		StartCoroutine ("SoundShield");
 	}
 	IEnumerator SoundShield(){
