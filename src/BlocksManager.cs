@@ -239,7 +239,7 @@ public class BlocksManager : MonoBehaviour
             if (count % 3 == 0)
             {
                 int rad = UnityEngine.Random.Range(0, 2);
-                isRotate = rad == 0 ? true : false;
+                isRotate = rad == 0;
                 int randomBlockTrasfer = 3;
                 BlockSpawnerTrasfer = world.Spawners[randomBlockTrasfer];
             }
@@ -268,7 +268,7 @@ public class BlocksManager : MonoBehaviour
             if (count % 3 == 0)
             {
                 int rad = UnityEngine.Random.Range(0, 2);
-                isRotate = rad == 0 ? true : false;
+                isRotate = rad == 0;
                 int randomBlockTrasfer = 3;
                 BlockSpawnerTrasfer = world.SpawnersLevel2[randomBlockTrasfer];
             }
@@ -293,7 +293,7 @@ public class BlocksManager : MonoBehaviour
             if (count % 3 == 0)
             {
                 int rad = UnityEngine.Random.Range(0, 2);
-                isRotate = rad == 0 ? true : false;
+                isRotate = rad == 0;
                 int randomBlockTrasfer = 3;
                 BlockSpawnerTrasfer = world.SpawnersLevel3[randomBlockTrasfer];
             }
@@ -318,7 +318,7 @@ public class BlocksManager : MonoBehaviour
             if (count % 3 == 0)
             {
                 int rad = UnityEngine.Random.Range(0, 2);
-                isRotate = rad == 0 ? true : false;
+                isRotate = rad == 0;
                 int randomBlockTrasfer = 3;
                 BlockSpawnerTrasfer = world.SpawnersLevel4[randomBlockTrasfer];
             }

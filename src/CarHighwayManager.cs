@@ -24,10 +24,10 @@ public class CarHighwayManager : MonoBehaviour
         int numberCube = 0;
         foreach (InformationCube cu in cube)
         {
-            GameObject obj = (GameObject)Instantiate(cu.cubeTransform.gameObject);
+            GameObject obj = Instantiate(cu.cubeTransform.gameObject);
             // A slot left of the parent's origin drives right, and a slot on the right drives
             // left.
-            bool isMoveRight = pos[numberCube].localPosition.x < 0 ? true : false;
+            bool isMoveRight = pos[numberCube].localPosition.x < 0;
             obj.transform.parent = pos[numberCube];
             obj.transform.localPosition = Vector3.zero;
 

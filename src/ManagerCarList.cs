@@ -84,7 +84,7 @@ public class ManagerCarList : MonoBehaviour {
 	void ShowCar(string path)
 	{
 		GameObject go = (GameObject)Resources.Load(path);
-        GameData.Instance.CurrentModelVerhicle = (GameObject)Instantiate(go);
+        GameData.Instance.CurrentModelVerhicle = Instantiate(go);
         // The prefab must have a "Jeep" child holding "Main Camera", or this line throws.
         GameData.Instance.CurrentModelVerhicle.transform.FindChild("Jeep").FindChild("Main Camera").gameObject.SetActive(false);
         

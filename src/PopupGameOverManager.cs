@@ -159,8 +159,8 @@ public class PopupGameOverManager : MonoBehaviour
             // afterwards in local space.
             gameObject.transform.parent = this.hightScore.transform;
             gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
-            gameObject.transform.localRotation = Quaternion.Euler(0f, 0f, (float)num2);
-            gameObject.transform.localPosition = new Vector3((float)num, (float)num2);
+            gameObject.transform.localRotation = Quaternion.Euler(0f, 0f, num2);
+            gameObject.transform.localPosition = new Vector3(num, num2);
         }
     }
 
@@ -175,7 +175,7 @@ public class PopupGameOverManager : MonoBehaviour
                 GameData.Instance.Coin += (GameData.Instance.CointGetInGame == 0 ? 1 : GameData.Instance.CointGetInGame);
                 txtCoin.text = GameData.Instance.Coin.ToString();
                 SetUpBtnRecieveCar();
-                MasterAudio.PlaySound("x2", 1f, null, 0f, null, false, false);
+                MasterAudio.PlaySound("x2");
                 // Hiding the button leaves one video reward per popup.
                 btnVideo.transform.gameObject.SetActive(false);
             }
@@ -184,7 +184,7 @@ public class PopupGameOverManager : MonoBehaviour
 
     private void SetUpBtnRecieveCar()
     {
-        btnRecieveGift.interactable = (GameData.Instance.Coin >= 100) ? true : false;
+        btnRecieveGift.interactable = GameData.Instance.Coin >= 100;
         // Example: 40 coins gives "60 coin for new car" with the black icon; 130 gives -30, which
         // is clamped to 0, with the white icon.
         int surplusCoin = 100 - GameData.Instance.Coin;

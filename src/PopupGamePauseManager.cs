@@ -45,7 +45,7 @@ public class PopupGamePauseManager : MonoBehaviour
 			yield return new WaitForEndOfFrame();
 			i++;
 		}
-		Time.timeScale = (float)valueOfTimeScale;
+		Time.timeScale = valueOfTimeScale;
 		yield break;
 	}
 }

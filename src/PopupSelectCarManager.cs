@@ -96,7 +96,7 @@ public class PopupSelectCarManager : MonoBehaviour {
 		msg.coin = GameData.Instance.CarInfors[numberCurrentCar].Coin;
 		msg.isUnlock = GameData.Instance.CarInfors[numberCurrentCar].IsUnlocked;
 		// Marked selected only when the browsed car is the chosen one.
-		msg.isSelect = numberCurrentCar == GameData.Instance.IdSelectedCar ? true : false;
+		msg.isSelect = numberCurrentCar == GameData.Instance.IdSelectedCar;
 		GameManager.instance.publish (msg);
 	}
 

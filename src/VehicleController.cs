@@ -138,7 +138,7 @@ public class VehicleController: MonoBehaviour
 
 
 
-		physicsRbody = (Rigidbody) physicsHolder.AddComponent<Rigidbody>();
+		physicsRbody = physicsHolder.AddComponent<Rigidbody>();
 		// Continuous detection keeps fast movement at run speeds of 40 to 60 from passing through
 		// thin colliders.
 		physicsRbody.collisionDetectionMode = CollisionDetectionMode.ContinuousDynamic;
