@@ -86,7 +86,7 @@ public class BlocksManager : MonoBehaviour
         isOver = false;
         allBlockDistance = 0;
         allBlockHieght = 0;
-        string pathVehicle = "Prefabs/" + GameData.Instance.CurrentTypeVehicle.ToString(); ;
+        string pathVehicle = "Prefabs/" + GameData.Instance.CurrentTypeVehicle.ToString();
         GameObject i = Instantiate((GameObject)Resources.Load(pathVehicle));
         
         if (i == null)
@@ -207,10 +207,8 @@ public class BlocksManager : MonoBehaviour
     }
     void GenerateWorld(World world)
     {
-        bool healItem = false;
-        BlockSpawner blockSpawnerPrefabs = null;
         CLog.Log("Generte World With world parameter +  " + world);
-        blockSpawnerPrefabs = blockSpawner(count, world);
+        BlockSpawner blockSpawnerPrefabs = blockSpawner(count, world);
 
 
         GenerateBlock(blockSpawnerPrefabs.BlockPrefab);
@@ -240,8 +238,7 @@ public class BlocksManager : MonoBehaviour
             {
                 int rad = UnityEngine.Random.Range(0, 2);
                 isRotate = rad == 0;
-                int randomBlockTrasfer = 3;
-                BlockSpawnerTrasfer = world.Spawners[randomBlockTrasfer];
+                BlockSpawnerTrasfer = world.Spawners[3];
             }
             else if (count % 3 == 1)
             {
@@ -269,8 +266,7 @@ public class BlocksManager : MonoBehaviour
             {
                 int rad = UnityEngine.Random.Range(0, 2);
                 isRotate = rad == 0;
-                int randomBlockTrasfer = 3;
-                BlockSpawnerTrasfer = world.SpawnersLevel2[randomBlockTrasfer];
+                BlockSpawnerTrasfer = world.SpawnersLevel2[3];
             }
             else if (count % 3 == 1)
             {
@@ -294,8 +290,7 @@ public class BlocksManager : MonoBehaviour
             {
                 int rad = UnityEngine.Random.Range(0, 2);
                 isRotate = rad == 0;
-                int randomBlockTrasfer = 3;
-                BlockSpawnerTrasfer = world.SpawnersLevel3[randomBlockTrasfer];
+                BlockSpawnerTrasfer = world.SpawnersLevel3[3];
             }
             else if (count % 3 == 1)
             {
@@ -319,8 +314,7 @@ public class BlocksManager : MonoBehaviour
             {
                 int rad = UnityEngine.Random.Range(0, 2);
                 isRotate = rad == 0;
-                int randomBlockTrasfer = 3;
-                BlockSpawnerTrasfer = world.SpawnersLevel4[randomBlockTrasfer];
+                BlockSpawnerTrasfer = world.SpawnersLevel4[3];
             }
             else if (count % 3 == 1)
             {

@@ -33,8 +33,6 @@ public class CameraFollowCar : MonoBehaviour
         // deltaTime eases toward it.
         float goalFOV = initFOV - 5.0f + (vehicleControl.velocityVer.z / 2.0f);
         myCam.fieldOfView = Mathf.Lerp(myCam.fieldOfView, goalFOV, Time.deltaTime);
-        float goalPos = Mathf.Clamp(vehicleControl.velocityVer.z * 7.5f - 292, 4.0f, initPos + 2.0f);
-        float goalPosDebug = Mathf.Lerp(myCam.transform.localPosition.y, goalPos, Time.deltaTime);
     }
     /// <summary>
     /// FixedUpdate is called once per fixed-rate physics frame

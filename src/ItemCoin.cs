@@ -14,7 +14,7 @@ public class ItemCoin : ItemScript, IHitItem, IObstacle {
 			// nothing.
 			GameData.Instance.Coin++;
 			GameData.Instance.CointGetInGame++;
-			GameObject effectgo = effect.Spawn(posEffect + new Vector3(0,0,1));
+			effect.Spawn(posEffect + new Vector3(0,0,1));
 		} else {
 			Debug.Log ("can cho 1 hieu ung vao item nay");
 		}

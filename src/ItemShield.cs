@@ -19,7 +19,7 @@ public class ItemShield : ItemScript, IHitItem, IObstacle
             GameManager.instance.publish(shieldMsg);
             // The effect is parented to the colliding transform at local zero, so it moves with
             // that object.
-            GameObject effectgo = effect.Spawn(parentEffect, Vector3.zero);
+            effect.Spawn(parentEffect, Vector3.zero);
         }
         else
         {

@@ -18,7 +18,7 @@ public class ItemSpeed : ItemScript, IHitItem, IObstacle
             // Every speed pickup sends the same fixed value of 70.
             SpeedMsg speedMsg = new SpeedMsg(70f);
             GameManager.instance.publish(speedMsg);
-            GameObject effectgo = effect.Spawn(parentEffect, Vector3.zero);
+            effect.Spawn(parentEffect, Vector3.zero);
         }
         else
         {

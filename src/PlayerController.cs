@@ -68,10 +68,9 @@ public class PlayerController : MonoBehaviour {
 	void FixedUpdate () 
 	{
 
-		Vector3 moveDirection = Vector3.zero;
 		// Forward distance is scaled by deltaTime here and again in Move. RunSpeed 500 with a 0.02
 		// s step gives 500 × 0.02 × 0.02 = 0.2 units per step.
-		moveDirection = new Vector3(0, 0, Time.deltaTime * RunSpeed );
+		Vector3 moveDirection = new Vector3(0, 0, Time.deltaTime * RunSpeed );
 		moveDirection = transform.TransformDirection(moveDirection);
 		// Gravity is subtracted fresh each step rather than accumulated, so the fall rate stays
 		// constant: 30 × 0.02 × 0.02 = 0.012 units per step.

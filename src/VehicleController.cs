@@ -246,7 +246,7 @@ public class VehicleController: MonoBehaviour
 		boxColBody.material = bodyPhysicsMaterial;
 		// A trigger with DamagedPart: it detects hits but never pushes the car.
 		boxColBody.isTrigger = true;
-		DamagedPart damgedPartScript=colBodyObj.AddComponent<DamagedPart> ();
+		colBodyObj.AddComponent<DamagedPart> ();
 
 		GameObject turnLFObj = new GameObject("turnLF");
 		turnLFObj.transform.parent = wheelsHolder.transform;

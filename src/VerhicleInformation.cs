@@ -32,8 +32,7 @@ public class VerhicleInformation {
 
 		set {
 			isUnlocked = value;
-			int value1 = value ? 1 : 0;
-			PlayerPrefs.SetInt ("UnlockCar" + typeVehicle.ToString(), value1);
+			PlayerPrefs.SetInt ("UnlockCar" + typeVehicle.ToString(), value ? 1 : 0);
 		}
 	}
 		
