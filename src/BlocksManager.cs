@@ -87,18 +87,18 @@ public class BlocksManager : MonoBehaviour
         allBlockDistance = 0;
         allBlockHieght = 0;
         string pathVehicle = "Prefabs/" + GameData.Instance.CurrentTypeVehicle.ToString();
-        GameObject i = Instantiate((GameObject)Resources.Load(pathVehicle));
+        GameObject vehicle = Instantiate((GameObject)Resources.Load(pathVehicle));
         
-        if (i == null)
+        if (vehicle == null)
         {
             return;
         }
-        i.transform.parent = ManagerStateGame.Instance.PlayScreen.transform;
-        i.transform.position = new Vector3(0, 10, 1);
-        Transform camera = i.transform.FindChild("Jeep").FindChild("Main Camera");
+        vehicle.transform.parent = ManagerStateGame.Instance.PlayScreen.transform;
+        vehicle.transform.position = new Vector3(0, 10, 1);
+        Transform camera = vehicle.transform.FindChild("Jeep").FindChild("Main Camera");
 		camera.gameObject.AddComponent<Skybox> ().material = skybox;
-        car.Add(i);
-        Target = i.transform.FindChild("Jeep").gameObject;
+        car.Add(vehicle);
+        Target = vehicle.transform.FindChild("Jeep").gameObject;
         // Lifts the camera out of Jeep to the vehicle root. It is still destroyed with the vehicle
         // but no longer moves with Jeep.
         camera.parent = camera.parent.parent;
@@ -160,15 +160,15 @@ public class BlocksManager : MonoBehaviour
         float lastPosition = Target.transform.localPosition.z;
         float lastHeight = RestartBlock.transform.position.y;
         string pathVehicle = "Prefabs/"+GameData.Instance.CurrentTypeVehicle.ToString() ;
-        GameObject i = Instantiate((GameObject)Resources.Load(pathVehicle));
+        GameObject vehicle = Instantiate((GameObject)Resources.Load(pathVehicle));
         
-        i.transform.parent = ManagerStateGame.Instance.PlayScreen.transform;
-        i.transform.position = new Vector3(0, 10,1);
-        car.Add(i);
+        vehicle.transform.parent = ManagerStateGame.Instance.PlayScreen.transform;
+        vehicle.transform.position = new Vector3(0, 10,1);
+        car.Add(vehicle);
 
-        Transform camera = i.transform.FindChild("Jeep").FindChild("Main Camera");
+        Transform camera = vehicle.transform.FindChild("Jeep").FindChild("Main Camera");
 		camera.gameObject.AddComponent<Skybox> ().material = skybox;
-        Target = i.transform.FindChild("Jeep").gameObject;
+        Target = vehicle.transform.FindChild("Jeep").gameObject;
 
         // car[0] is the previous vehicle, because the new one was appended just above.
         Destroy(car[0].gameObject);

@@ -152,15 +152,15 @@ public class PopupGameOverManager : MonoBehaviour
         // offset.
         for (int i = 0; i < 10; i++)
         {
-            int num = Random.Range(-200, 200);
-            int num2 = Random.Range(-100, 100);
-            GameObject gameObject = Instantiate(this.effectStarPrefab);
+            int offsetX = Random.Range(-200, 200);
+            int offsetY = Random.Range(-100, 100);
+            GameObject star = Instantiate(this.effectStarPrefab);
             // Parenting keeps the world transform, so scale, rotation and position are set
             // afterwards in local space.
-            gameObject.transform.parent = this.hightScore.transform;
-            gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
-            gameObject.transform.localRotation = Quaternion.Euler(0f, 0f, num2);
-            gameObject.transform.localPosition = new Vector3(num, num2);
+            star.transform.parent = this.hightScore.transform;
+            star.transform.localScale = new Vector3(1f, 1f, 1f);
+            star.transform.localRotation = Quaternion.Euler(0f, 0f, offsetY);
+            star.transform.localPosition = new Vector3(offsetX, offsetY);
         }
     }
 

@@ -598,8 +598,8 @@ public class VehicleController: MonoBehaviour
 			// Read back so velocityVer.z tracks the real speed, which Wheel uses for spin.
 			velocityVer = physicsRbody.velocity;
 
-			Quaternion he = Quaternion.Euler (physicsHolder.transform.rotation.x, 0f, physicsHolder.transform.rotation.z);
-            physicsHolder.transform.rotation = Quaternion.Slerp (physicsHolder.transform.rotation, he, 0.01f);
+			Quaternion straightRotation = Quaternion.Euler (physicsHolder.transform.rotation.x, 0f, physicsHolder.transform.rotation.z);
+            physicsHolder.transform.rotation = Quaternion.Slerp (physicsHolder.transform.rotation, straightRotation, 0.01f);
 		} else {
 			velocityVer.z -= Time.deltaTime;
 		}

@@ -44,7 +44,7 @@ public class Wheel : MonoBehaviour
 	{
 		// With no raycast hit this stays 10 and is clamped to suspensionRange, so the wheel hangs
 		// at full drop.
-		float info = 10;
+		float groundGap = 10;
 
 
 		Vector3 downDirection = transform.TransformDirection(Vector3.down);
@@ -52,9 +52,9 @@ public class Wheel : MonoBehaviour
 		if (Physics.Raycast(transform.position, downDirection,out hit))
 		{
 			// Gap between the tire surface and the ground.
-			info = Vector3.Distance(transform.position, hit.point) - radius;
+			groundGap = Vector3.Distance(transform.position, hit.point) - radius;
 
-			if (info <= suspensionRange)
+			if (groundGap <= suspensionRange)
 			{
 				if (!isTouchGround)
 				{
@@ -77,17 +77,17 @@ public class Wheel : MonoBehaviour
 			}
 
 		}
-		if (info < 0)
+		if (groundGap < 0)
 		{
-			info = 0;
+			groundGap = 0;
 		}
 
-		if (info > suspensionRange)
+		if (groundGap > suspensionRange)
 		{
-			info = suspensionRange;
+			groundGap = suspensionRange;
 		}
 
-		Vector3 targetPos = new Vector3(startPostion.x, startPostion.y - info, startPostion.z);
+		Vector3 targetPos = new Vector3(startPostion.x, startPostion.y - groundGap, startPostion.z);
 		// Rising back toward the target blends faster (14) than dropping (10).
 		if (wheelObj.transform.localPosition.y < targetPos.y) 
 		{
