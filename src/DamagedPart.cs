@@ -18,7 +18,7 @@ public class DamagedPart : MonoBehaviour {
         {
             col.GetComponent<IObstacle>().Impact();
         }
-		if (col.GetComponent<IHitItem>() != null || col.tag=="Cube" || col.tag == "Grass")
+		if (col.GetComponent<IHitItem>() != null || col.tag == ConstantValue.TagCube || col.tag == ConstantValue.TagGrass)
         {
             return;
         }

@@ -9,7 +9,7 @@ public class EffectCoin : EffectBase
     /// </summary>
     void OnEnable()
     {
-        StartCoroutine(TimeLifeEffect(duration: 3));
+        StartCoroutine(TimeLifeEffect(duration: ConstantValue.LifeTimeEffectCoin));
     }
     IEnumerator TimeLifeEffect(int duration)
     {

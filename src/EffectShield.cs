@@ -6,8 +6,8 @@ public class EffectShield : EffectBase
     public MeshRenderer meshShield;
     void OnEnable()
     {
-        StartCoroutine(TimeLifeEffect(duration: 10));
-        StartCoroutine(Twinkling(duration: 10));
+        StartCoroutine(TimeLifeEffect(duration: ConstantValue.LifeTimeEffectShield));
+        StartCoroutine(Twinkling(duration: ConstantValue.LifeTimeEffectShield));
     }
 
     IEnumerator TimeLifeEffect(int duration)
